@@ -21,8 +21,8 @@ public class test : MonoBehaviour {
     {
         if (other.gameObject.name == "Base")
         {
-            // Each exit starts another repeating invoke. The count is never reset, so a later exit
-            // can end it after only one second.
+            // Each exit starts the two-second count afresh.
+            timer = 2;
             InvokeRepeating("counter", 1, 1);
         }
     }
