@@ -101,7 +101,14 @@ namespace UnityEngine
 
     public class Transform : Component
     {
-        public Vector3 position;
+        Vector3 place;
+
+        /// <summary>As in Unity, the position of a destroyed object can't be read.</summary>
+        public Vector3 position
+        {
+            get => destroyed ? throw new InvalidOperationException(gameObject.name + " has been destroyed") : place;
+            set => place = value;
+        }
         public Quaternion rotation = Quaternion.identity;
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value.x, value.y, value.z); }
         // Objects here have no parent, so local and world angles agree.

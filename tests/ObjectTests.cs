@@ -83,24 +83,14 @@ public class ObjectTests : Play
     }
 
     [Fact]
-    public void LeavingTheBaseShowsTheGameOverReasonAfterTwoSeconds()
-    {
-        Open(4);
-        Lines("exit playercar Base", "wait 1.9");
-        Assert.False(Shown("GameOverReason"));
-        Lines("wait 0.1");
-        Assert.True(Shown("GameOverReason"));
-    }
-
-    [Fact]
-    public void StayingInTheBaseCancelsTheCountdown()
+    public void LeavingTheBaseShowsTheGameOverReasonAfterTwoSecondsUnlessItStays()
     {
         Open(4);
         Lines("exit playercar Base", "wait 1.5", "stay playercar Base", "wait 2");
         Assert.False(Shown("GameOverReason"));
-        Lines("exit playercar Base", "wait 1.5");
+        Lines("exit playercar Base", "wait 1.9");
         Assert.False(Shown("GameOverReason"));
-        Lines("wait 0.5");
+        Lines("wait 0.1");
         Assert.True(Shown("GameOverReason"));
     }
 

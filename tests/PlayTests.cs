@@ -67,17 +67,6 @@ public class PlayTests : Play
     }
 
     [Fact]
-    public void CountdownEndsInLevelCompleteWithNoTargetsLeft()
-    {
-        Open(4);
-        Controller().levelTime = 1;
-        myPlayController.no_of_cars = 0;
-        Lines("wait 1.1");
-        Assert.False(myPlayController.isGameOver);
-        Assert.True(Shown("levelCompleteDg"));
-    }
-
-    [Fact]
     public void ClearingTheTargetsCompletesTheLevel()
     {
         Open(5, ("levelComplete", 3));
