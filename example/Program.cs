@@ -66,7 +66,8 @@ public static class Game
         Console.WriteLine($"scene {Application.loadedLevel} {Application.loadedLevelName}");
         foreach (var o in Engine.objects.Where(o => o.activeSelf))
         {
-            Console.WriteLine($"  {o.name} at {o.transform.position} turned {o.transform.eulerAngles}");
+            var disabled = o.components.OfType<Behaviour>().Where(b => !b.enabled).Select(b => $", {b.GetType().Name} disabled");
+            Console.WriteLine($"  {o.name} at {o.transform.position} turned {o.transform.eulerAngles}{string.Concat(disabled)}");
             foreach (var text in o.components.OfType<Text>().Where(t => t.enabled)) Console.WriteLine($"    text \"{text.text}\"");
             foreach (var p in o.components.OfType<Animator>().SelectMany(a => a.parameters)) Console.WriteLine($"    animator {p.Key} = {p.Value}");
         }
