@@ -6,7 +6,7 @@ using Xunit;
 
 public class MenuTests : Play
 {
-    static float CheckX() => Get("check").GetComponent<Image>().rectTransform.localPosition.x;
+    static Vector3 Check() => Get("check").GetComponent<Image>().rectTransform.localPosition;
     static Text LockText() => Get("lockText").GetComponent<Text>();
     static void Select(int car) => Lines(Enumerable.Repeat("click rightButton", car).ToArray());
 
@@ -14,20 +14,15 @@ public class MenuTests : Play
     public void MenuOpensAsTheSaveSays()
     {
         Open(0, ("mode", "tilt"), ("volume", 1), ("levelComplete", 5), ("rewarded", 1));
-        Assert.Equal(new Vector3(-68, -64, 0), Get("check").GetComponent<Image>().rectTransform.localPosition);
+        Assert.Equal(new Vector3(-68, -64, 0), Check());
         Assert.Equal(1, AudioListener.volume);
-        Assert.True(Shown("soundOn"));
-        Assert.False(Shown("soundOff"));
-        Assert.False(Shown("lockButton3"));
-        Assert.True(Shown("lockButton4"));
+        Shows("soundOn lockButton4 menuBtns", "soundOff lockButton3 settingDg helpDg quitDg levelSelectionDg modeSelectionDg");
         Assert.False(Engine.prefs.ContainsKey("rewarded"));
-        Assert.True(Shown("menuBtns"));
-        Assert.All(new[] { "settingDg", "helpDg", "quitDg", "levelSelectionDg", "modeSelectionDg" }, d => Assert.False(Shown(d)));
 
         Open(0);
         Assert.Equal(0, AudioListener.volume);
-        Assert.True(Shown("soundOff"));
-        Assert.Equal(218, CheckX());
+        Shows("soundOff", "soundOn");
+        Assert.Equal(new Vector3(218, -64, 0), Check());
     }
 
     [Fact]
@@ -45,29 +40,22 @@ public class MenuTests : Play
     {
         Open(0);
         Lines("click rightButton", "click playButton");
-        Assert.True(Shown("modeSelectionDg"));
-        Assert.False(Shown("menuBtns"));
+        Shows("modeSelectionDg", "menuBtns");
         Lines("click careerButton");
         Assert.Equal(1, PlayerPrefs.GetInt("selectedCar"));
-        Assert.True(Shown("levelSelectionDg"));
+        Shows("levelSelectionDg");
         Lines("key Escape");
-        Assert.True(Shown("modeSelectionDg"));
-        Assert.False(Shown("levelSelectionDg"));
+        Shows("modeSelectionDg", "levelSelectionDg");
         Lines("key Escape");
-        Assert.True(Shown("menuBtns"));
-        Assert.False(Shown("modeSelectionDg"));
-        foreach (var (button, dialog) in new[] { ("settingButton", "settingDg"), ("helpButton", "helpDg") })
-        {
-            Lines("click " + button);
-            Assert.True(Shown(dialog));
-            Lines("key Escape");
-            Assert.False(Shown(dialog));
-        }
+        Shows("menuBtns", "modeSelectionDg");
+        Lines("click settingButton");
+        Shows("settingDg");
+        Lines("key Escape", "click helpButton");
+        Shows("helpDg", "settingDg");
+        Lines("key Escape", "key Escape");
+        Shows("quitDg", "helpDg menuBtns");
         Lines("key Escape");
-        Assert.True(Shown("quitDg"));
-        Lines("key Escape");
-        Assert.False(Shown("quitDg"));
-        Assert.True(Shown("menuBtns"));
+        Shows("menuBtns", "quitDg");
         Lines("key Escape");
         Assert.Contains("quit", Lines("click yesButton"));
         Assert.True(Engine.quit);
@@ -78,17 +66,17 @@ public class MenuTests : Play
     {
         Open(0);
         var lockTexts = new[] { "Clear Level 3 ", "Clear Level 8", "Clear Level 11" };
-        for (int car = 1; car <= 4; car++)
+        for (int car = 1; car <= 3; car++)
         {
             Lines("click rightButton");
-            for (int other = 0; other < 4; other++) Assert.Equal(other == car % 4, Shown("car" + other));
-            Assert.Equal(car == 4, Shown("playBtn"));
-            Assert.Equal(car < 4, LockText().enabled);
-            if (car < 4) Assert.Equal(lockTexts[car - 1], LockText().text);
+            Shows("car" + car, "car0 playBtn");
+            Assert.Equal((true, lockTexts[car - 1]), (LockText().enabled, LockText().text));
         }
+        Lines("click rightButton");
+        Shows("car0 playBtn", "car1 car2 car3");
+        Assert.False(LockText().enabled);
         Lines("click leftButton");
-        Assert.True(Shown("car3"));
-        Assert.False(Shown("car0"));
+        Shows("car3", "car0");
     }
 
     [Fact]
@@ -98,14 +86,14 @@ public class MenuTests : Play
         {
             Open(0, ("levelComplete", progress - 1));
             Select(car);
-            Assert.False(Shown("playBtn"));
+            Shows("", "playBtn");
             Open(0, ("levelComplete", progress));
             Select(car);
-            Assert.True(Shown("playBtn"));
+            Shows("playBtn");
             Open(0, ("levelComplete", progress - 1));
             PlayerPrefs.SetInt("rewarded", car);
             Select(car);
-            Assert.True(Shown("playBtn"));
+            Shows("playBtn");
         }
     }
 
@@ -114,12 +102,11 @@ public class MenuTests : Play
     {
         Open(0);
         Lines("click tiltControl");
-        Assert.Equal("tilt", PlayerPrefs.GetString("mode"));
-        Assert.Equal("false", PlayerPrefs.GetString("firstTimePlay"));
-        Assert.Equal(-68, CheckX());
+        Assert.Equal(("tilt", "false"), (PlayerPrefs.GetString("mode"), PlayerPrefs.GetString("firstTimePlay")));
+        Assert.Equal(new Vector3(-68, -64, 0), Check());
         Lines("click buttonsControl");
         Assert.Equal("buttons", PlayerPrefs.GetString("mode"));
-        Assert.Equal(218, CheckX());
+        Assert.Equal(new Vector3(218, -64, 0), Check());
     }
 
     [Fact]
@@ -127,15 +114,11 @@ public class MenuTests : Play
     {
         Open(0, ("volume", 1));
         Lines("click soundOnButton");
-        Assert.Equal(0, AudioListener.volume);
-        Assert.Equal(0, PlayerPrefs.GetInt("volume", 1));
-        Assert.True(Shown("soundOff"));
-        Assert.False(Shown("soundOn"));
+        Assert.Equal((0, 0), (AudioListener.volume, PlayerPrefs.GetInt("volume", 1)));
+        Shows("soundOff", "soundOn");
         Lines("click soundOffButton");
-        Assert.Equal(1, AudioListener.volume);
-        Assert.Equal(1, PlayerPrefs.GetInt("volume"));
-        Assert.True(Shown("soundOn"));
-        Assert.False(Shown("soundOff"));
+        Assert.Equal((1, 1), (AudioListener.volume, PlayerPrefs.GetInt("volume")));
+        Shows("soundOn", "soundOff");
     }
 
     [Fact]
@@ -157,8 +140,7 @@ public class MenuTests : Play
         typeof(menuController).GetField("ftAd", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
         Open(0);
         var loading = Get("loadingImage");
-        var printed = Lines("click rightButton", "click freeFlightButton");
-        Assert.Contains("ad: interstitial", printed);
+        Assert.Contains("ad: interstitial", Lines("click rightButton", "click freeFlightButton"));
         Assert.True(loading.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("selectedCar"));
         Assert.Equal((2, "freeFlyMode"), (Application.loadedLevel, Application.loadedLevelName));

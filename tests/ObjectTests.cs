@@ -87,11 +87,11 @@ public class ObjectTests : Play
     {
         Open(4);
         Lines("exit playercar Base", "wait 1.5", "stay playercar Base", "wait 2");
-        Assert.False(Shown("GameOverReason"));
+        Shows("", "GameOverReason");
         Lines("exit playercar Base", "wait 1.9");
-        Assert.False(Shown("GameOverReason"));
+        Shows("", "GameOverReason");
         Lines("wait 0.1");
-        Assert.True(Shown("GameOverReason"));
+        Shows("GameOverReason");
     }
 
     [Fact]

@@ -30,6 +30,13 @@ public abstract class Play
 
     protected static GameObject Get(string name) => Engine.objects.First(o => o.name == name);
     protected static bool Shown(string name) => Get(name).activeSelf;
+
+    /// <summary>Asserts that the objects named first are active and those named second are not.</summary>
+    protected static void Shows(string shown, string hidden = "")
+    {
+        foreach (var name in shown.Split(' ', StringSplitOptions.RemoveEmptyEntries)) Assert.True(Shown(name), name + " is hidden");
+        foreach (var name in hidden.Split(' ', StringSplitOptions.RemoveEmptyEntries)) Assert.False(Shown(name), name + " is shown");
+    }
     protected static T Script<T>() => Engine.objects.Select(o => o.GetComponent<T>()).First(s => s != null);
 
     protected static void Near(Vector3 expected, Vector3 actual) =>

@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -18,18 +17,8 @@ public class PlayTests : Play
     public void LevelStartsWithTheChosenCarAndItsCountdown()
     {
         Open(4, ("selectedCar", 2), ("mode", "buttons"));
-        for (int car = 0; car < 4; car++)
-        {
-            Assert.Equal(car == 2, Shown("simpleCar" + car));
-            Assert.Equal(car == 2, Shown("flyingCar" + car));
-        }
-        Assert.True(Shown("playercar"));
-        Assert.False(Shown("airPlane"));
-        Assert.True(Shown("buttonControls"));
-        Assert.False(Shown("steeringControls"));
-        Assert.True(Shown("Flight"));
-        Assert.False(Shown("instruction"));
-        Assert.All(new[] { "pauseDg", "gameOverDg", "levelCompleteDg" }, d => Assert.False(Shown(d)));
+        Shows("simpleCar2 flyingCar2 playercar buttonControls Flight controllerDg",
+            "simpleCar0 flyingCar0 simpleCar1 flyingCar1 simpleCar3 flyingCar3 airPlane steeringControls instruction pauseDg gameOverDg levelCompleteDg");
         var start = Controller().levelTime;
         Lines("wait 1");
         Assert.Equal(start - 1, Controller().levelTime);
@@ -45,7 +34,7 @@ public class PlayTests : Play
             Assert.Equal((steering, buttons), (Shown("steeringControls"), Shown("buttonControls")));
         }
         Open(11);
-        Assert.True(Shown("instruction"));
+        Shows("instruction");
         Open(2);
         var start = Controller().levelTime;
         Lines("wait 2");
@@ -58,11 +47,9 @@ public class PlayTests : Play
     {
         Open(4);
         Controller().levelTime = 1;
-        var printed = Lines("wait 1");
+        Assert.Contains("ad: interstitial", Lines("wait 1"));
         Assert.True(myPlayController.isGameOver);
-        Assert.Contains("ad: interstitial", printed);
-        Assert.False(Shown("Controls"));
-        Assert.True(Shown("gameOverDg"));
+        Shows("gameOverDg", "Controls");
         Assert.Equal(0, Time.timeScale);
     }
 
@@ -75,11 +62,9 @@ public class PlayTests : Play
         Lines("wait 0.5");
         Assert.True(myPlayController.isLevelComplete);
         Assert.Equal(6, PlayerPrefs.GetInt("levelComplete"));
-        Assert.False(Shown("levelCompleteDg"));
-        var printed = Lines("wait 0.6");
-        Assert.Contains("ad: interstitial", printed);
-        Assert.True(Shown("levelCompleteDg"));
-        Assert.False(Shown("Controls"));
+        Shows("", "levelCompleteDg");
+        Assert.Contains("ad: interstitial", Lines("wait 0.6"));
+        Shows("levelCompleteDg", "Controls");
         Assert.Equal(0, Time.timeScale);
         Assert.Equal(start, Controller().levelTime);
     }
@@ -95,9 +80,7 @@ public class PlayTests : Play
 
     static void Paused(bool paused)
     {
-        Assert.Equal(paused, Shown("pauseDg"));
-        Assert.Equal(!paused, Shown("Controls"));
-        Assert.Equal(!paused, Shown("controllerDg"));
+        Shows(paused ? "pauseDg" : "Controls controllerDg", paused ? "Controls controllerDg" : "pauseDg");
         Assert.Equal(paused ? 0 : 1, Time.timeScale);
     }
 
@@ -116,7 +99,7 @@ public class PlayTests : Play
 
         GameOver();
         Lines("key Escape", "click pauseButton");
-        Assert.False(Shown("pauseDg"));
+        Shows("", "pauseDg");
     }
 
     [Fact]
@@ -125,16 +108,11 @@ public class PlayTests : Play
         Open(4);
         Get("playercar").transform.position = new Vector3(1, 2, 3);
         Lines("key G");
-        Assert.False(Shown("playercar"));
-        Assert.True(Shown("airPlane"));
-        Assert.False(Shown("race"));
-        Assert.False(Shown("brake"));
+        Shows("airPlane", "playercar race brake");
         Near(new Vector3(1, 2.627f, 3.53f), Get("airPlane").transform.position);
         Assert.Same(Get("airPlane").transform, MapCanvasController.playerTransform);
         Lines("click changeMode");
-        Assert.True(Shown("playercar"));
-        Assert.True(Shown("race"));
-        Assert.True(Shown("brake"));
+        Shows("playercar race brake", "airPlane");
         Near(new Vector3(1, 2, 2.98f), Get("playercar").transform.position);
         Assert.Same(Get("playercar").transform, MapCanvasController.playerTransform);
     }
@@ -143,13 +121,14 @@ public class PlayTests : Play
     public void TouchButtonsSetAndClearTheirFlags()
     {
         Open(4);
-        var buttons = new[] { ("isRaceBtn", "raceBtn"), ("isBrakeBtn", "brakeBtn"), ("isReverseBtn", "reverseBtn"), ("isLeftBtn", "leftSteerBtn"), ("isRightBtn", "rightSteer") };
-        foreach (var (flag, button) in buttons)
+        var buttons = new[] { ("isRaceBtn", "raceBtnDown", "raceBtnUp"), ("isBrakeBtn", "brakeBtnDown", "brakeBtnUp"),
+            ("isReverseBtn", "reverseBtnDown", "reverseBtnUp"), ("isLeftBtn", "leftSteerBtnDown", "leftSteerBtnUp"), ("isRightBtn", "rightSteerDown", "rightSteerBtnUp") };
+        foreach (var (flag, down, up) in buttons)
         {
             var field = typeof(myPlayController).GetField(flag);
-            Lines($"click {button}Down");
+            Lines("click " + down);
             Assert.True((bool)field.GetValue(null));
-            Lines($"click {(button == "rightSteer" ? "rightSteerBtn" : button)}Up");
+            Lines("click " + up);
             Assert.False((bool)field.GetValue(null));
         }
     }
@@ -159,8 +138,7 @@ public class PlayTests : Play
     {
         GameOver();
         Lines("click rewardVideoButton");
-        Assert.False(Shown("gameOverDg"));
-        Assert.True(Shown("Controls"));
+        Shows("Controls", "gameOverDg");
         Assert.Equal(1, Time.timeScale);
         Assert.Equal(50, Controller().levelTime);
         foreach (var (left, after) in new[] { (20, 70), (21, 21) })
