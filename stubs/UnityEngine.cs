@@ -199,7 +199,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) => Engine.prefs[key] = value;
         public static void SetString(string key, string value) => Engine.prefs[key] = value;
         public static void DeleteKey(string key) => Engine.prefs.Remove(key);
-        public static void DeleteAll() => Engine.prefs.Clear();
     }
 
     public static class AudioListener

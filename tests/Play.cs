@@ -11,7 +11,7 @@ public abstract class Play
 {
     protected static void Open(int scene, params (string key, object value)[] prefs)
     {
-        PlayerPrefs.DeleteAll();
+        Engine.prefs.Clear();
         foreach (var (key, value) in prefs) Engine.prefs[key] = value;
         Printed(() => Game.Open(scene));
     }
