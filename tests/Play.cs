@@ -37,6 +37,7 @@ public abstract class Play
         foreach (var name in shown.Split(' ', StringSplitOptions.RemoveEmptyEntries)) Assert.True(Shown(name), name + " is hidden");
         foreach (var name in hidden.Split(' ', StringSplitOptions.RemoveEmptyEntries)) Assert.False(Shown(name), name + " is shown");
     }
+
     protected static T Script<T>() => Engine.objects.Select(o => o.GetComponent<T>()).First(s => s != null);
 
     protected static void Near(Vector3 expected, Vector3 actual) =>
