@@ -24,9 +24,9 @@ public class MapCanvasController : MonoBehaviour {
 	void Update () {
 	
         if(playerTransform == null){
-            // FindGameObjectWithTag returns null when no object has the tag, so reading transform
-            // here would throw in that case.
-            playerTransform = GameObject.FindGameObjectWithTag("Player").transform;
+            // FindGameObjectWithTag returns null when no object has the tag; then wait for a later frame.
+            GameObject player = GameObject.FindGameObjectWithTag("Player");
+            if(player != null) playerTransform = player.transform;
         }
         if(playerTransform != null){
             // The rotation is negated so that the needle turns against the player's yaw. Example:

@@ -5,6 +5,7 @@ using UnityEngine;
 public class CubeFollower : MonoBehaviour
 {
     public Transform cube;
+    int contacts;
 
     public void Update()
     {
@@ -13,10 +14,10 @@ public class CubeFollower : MonoBehaviour
         transform.position = cube.position;
     }
 
-    public void OnTriggerEnter() => Fly.isGrounded = true;
+    public void OnTriggerEnter() => Fly.isGrounded = ++contacts > 0;
 
     /// <summary>
-    /// Any trigger exit clears the flag, even if another collider still overlaps.
+    /// The flag clears only when the last overlapping collider is left.
     /// </summary>
-    public void OnTriggerExit() => Fly.isGrounded = false;
+    public void OnTriggerExit() => Fly.isGrounded = --contacts > 0;
 }
